@@ -52,7 +52,7 @@ public class LevelMenu : MonoBehaviour {
 
     bool mbCrosPromotion;
 
-    void Awaek()
+    void Awake()
     {
         ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_Banner_Bottom_Ads, string.Empty, null);
     }
