@@ -390,4 +390,66 @@ public class JobTests
 		Engine.Step();
 		Assert.Equal(15, tText.fontSize);
 	}
+
+	[Fact]
+	public void PageViewPagesByKeysAndDragsUnlessTheScreenStopsIt()
+	{
+		Engine.Reset(1024, 768);
+		CPageView tView = null;
+		GUIItemsManager tScreen = null;
+		Engine.Build(() =>
+		{
+			GameObject tCamera = new GameObject("Main Camera");
+			tCamera.transform.position = new Vector3(0, 0, -10);
+			tCamera.AddComponent<Camera>();
+			new GameObject("ScreenManager").AddComponent<ScreenManager>();
+			tScreen = new GameObject("GuiLevels").AddComponent<GUIItemsManager>();
+			GameObject tMask = new GameObject("Mask");
+			GameObject tMarker = new GameObject("Marker");
+			tMarker.AddComponent<Renderer>().sharedMaterial = new Material();
+			Engine.MakePrefab(tMask);
+			Engine.MakePrefab(tMarker);
+			GameObject tPages = new GameObject("Pages");
+			tView = tPages.AddComponent<CPageView>();
+			tView._ScrollType = eScrollType.ScorllHorizontal;
+			tView._NumPages = 3;
+			tView._MaskData = new[] { new Maskdata { _MaskPrefab = tMask, _MaskRelativePosition = new Vector3(1, 2, 3) } };
+			tPages.AddComponent<CPagingIndicator>()._PageIndicatorPrefab = tMarker;
+		});
+		tScreen.Init();
+		tView._ScreenMag = TestGame.Get<ScreenManager>();
+		Assert.Equal(new Vector3(1, 2, 3), GameObject.Find("Mask(Clone)").transform.position);
+		Engine.Step();
+		CPagingIndicator tIndicator = TestGame.Get<CPagingIndicator>();
+		Renderer[] tMarkers = Engine.Objects.Where(o => o.name == "Marker(Clone)").Select(o => o.GetComponent<Renderer>()).ToArray();
+		Assert.Equal(3, tMarkers.Length);
+		Transform tCamera = Camera.main.transform;
+		void Frames(int count) { for (int i = 0; i < count; i++) Engine.Step(); }
+		void Key(KeyCode key) { Engine.PressKey(key); Frames(1); }
+
+		Key(KeyCode.RightArrow);
+		Frames(120);
+		Assert.Equal(5, tCamera.position.x, 1);
+		Assert.Equal(1, tIndicator.GetCurrentPage());
+		Assert.Equal(new[] { 0.5f, 1, 0.5f }, tMarkers.Select(r => r.material.color.a));
+
+		for (int x = 600; x >= 400; x -= 20) { Engine.SetPointer(x, 300, true); Frames(1); }
+		Engine.SetPointer(400, 300, false);
+		Frames(120);
+		Assert.Equal(10, tCamera.position.x, 1);
+		Key(KeyCode.RightArrow);
+		Frames(120);
+		Assert.Equal(2, tIndicator.GetCurrentPage());
+		Assert.Equal(10, tCamera.position.x, 1);
+		for (int i = 0; i < 4; i++) Key(KeyCode.LeftArrow);
+		Frames(120);
+		Assert.Equal(0, tIndicator.GetCurrentPage());
+		Assert.Equal(0, tCamera.position.x, 1);
+
+		tScreen.name = "GuiStore";
+		Key(KeyCode.RightArrow);
+		Frames(120);
+		Assert.Equal(0, tIndicator.GetCurrentPage());
+		Assert.Equal(0, tCamera.position.x, 1);
+	}
 }
