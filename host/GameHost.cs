@@ -37,7 +37,7 @@ public class GameHost
 				Pointer(tNumbers[0], tNumbers[1], false);
 				return true;
 			case "drag" when tNumbers.Length == 4:
-				const int tSteps = 10;
+				const int tSteps = 4;
 				for (int i = 0; i <= tSteps; i++)
 					Pointer(tNumbers[0] + (tNumbers[2] - tNumbers[0]) * i / tSteps, tNumbers[1] + (tNumbers[3] - tNumbers[1]) * i / tSteps, true);
 				Pointer(tNumbers[2], tNumbers[3], false);

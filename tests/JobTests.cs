@@ -168,6 +168,10 @@ public class JobTests
 		tGame.Drag(new Vector2(450, 600), new Vector2(450, 400));
 		tGame.Run("wait 1");
 		Assert.InRange(TestGame.At("_sLock", "21").y, tFirstRow - 30, tFirstRow + 30);
+		tGame.Drag(new Vector2(450, 400), new Vector2(450, 420));
+		tGame.Run("wait 1");
+		Assert.InRange(TestGame.At("_sUnlock", "1").y, tFirstRow - 30, tFirstRow + 30);
+		tGame.Click("_sDown");
 		tGame.Click("_sDown");
 		tGame.Click("_sDown");
 		tGame.Run("wait 1.5");

@@ -21,8 +21,8 @@ public class RuleTests
 		// lines 0-1, 1-2, 2-3, 3-0 and 0-2
 		Assert.True(HasCrossing(tCreate, tTop, tBottom, tLeft, tRight));
 		Assert.False(HasCrossing(tCreate, tTop, tLeft, tBottom, tRight));
-		// 0-2 passes through piece 1, which it shares no line with: touching is not crossing
-		Assert.False(HasCrossing(tCreate, tTop, Vector3.zero, tBottom, tRight));
+		// piece 1 stands on line 2-3: touching is not crossing
+		Assert.False(HasCrossing(tCreate, tTop, new Vector3(0.5f, -0.5f, 0), tBottom, tRight));
 		Assert.False(HasCrossing(tCreate, tTop, tLeft, new Vector3(-3, 5, 0), tRight));
 	}
 
@@ -182,5 +182,25 @@ public class RuleTests
 		ExternalInterfaceHandler.Instance.IsMicOn = true;
 		tGame.Run("wait 0.5");
 		Assert.True(TestGame.Shown("OptOutOff") && !TestGame.Shown("OptOutOn"));
+	}
+
+	class MoveButtonsCaller : MonoBehaviour
+	{
+		public LevelMenu _Menu;
+
+		void Update() { _Menu.MoveButtons(); }
+	}
+
+	[Fact]
+	public void MoveButtonsRunEachFrameTurnsItsOwnPage()
+	{
+		using TestGame tGame = new TestGame();
+		tGame.Click("_playBtnStyle");
+		GameObject.Find("LevelMenu").AddComponent<MoveButtonsCaller>()._Menu = TestGame.Get<LevelMenu>();
+		tGame.Drag(new Vector2(450, 600), new Vector2(450, 300));
+		tGame.Run("wait 1.5");
+		// SlideButtons turns one page, MoveButtons a second
+		Assert.True(TestGame.Drawn("_sLock", "46"));
+		Assert.False(TestGame.Drawn("_sLock", "21"));
 	}
 }
