@@ -58,7 +58,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
 
 		public Transform transform { get { return collider.transform; } }
@@ -69,7 +68,6 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
-		public Vector3 center = Vector3.zero;
 	}
 
 	public static class Physics
@@ -83,7 +81,7 @@ namespace UnityEngine
 			foreach (Component tComponent in Engine.mComponents)
 			{
 				if (!(tComponent is BoxCollider tBox) || !tBox.gameObject.activeInHierarchy) continue;
-				Vector3 tCentre = tBox.transform.position + tBox.center;
+				Vector3 tCentre = tBox.transform.position;
 				Vector3 tScale = tBox.transform.localScale;
 				Vector3 tHalf = new Vector3(Math.Abs(tBox.size.x * tScale.x), Math.Abs(tBox.size.y * tScale.y), Math.Abs(tBox.size.z * tScale.z)) * 0.5f;
 				float tEnter = 0, tExit = float.MaxValue;
@@ -92,7 +90,7 @@ namespace UnityEngine
 					|| !Slab(ray.origin.z, ray.direction.z, tCentre.z, tHalf.z, ref tEnter, ref tExit)
 					|| tEnter >= tNearest) continue;
 				tNearest = tEnter;
-				hitInfo = new RaycastHit { point = ray.origin + ray.direction * tEnter, distance = tEnter, collider = tBox };
+				hitInfo = new RaycastHit { point = ray.origin + ray.direction * tEnter, collider = tBox };
 			}
 			return hitInfo.collider != null;
 		}

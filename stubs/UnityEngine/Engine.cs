@@ -115,18 +115,15 @@ namespace UnityEngine
 		internal static void Send(MonoBehaviour script, string message)
 		{
 			MethodInfo tMethod = Message(script.GetType(), message);
-			if (tMethod == null) return;
-			object tResult = Call(script, tMethod);
-			if (tResult is IEnumerator tRoutine) StartCoroutine(script, tRoutine);
+			if (tMethod != null) Call(script, tMethod);
 		}
 
-		static object Call(MonoBehaviour script, MethodInfo method)
+		static void Call(MonoBehaviour script, MethodInfo method)
 		{
-			try { return method.Invoke(script, null); }
+			try { method.Invoke(script, null); }
 			catch (TargetInvocationException e)
 			{
 				Console.WriteLine("Exception in " + script.GetType().Name + "." + method.Name + ": " + e.InnerException);
-				return null;
 			}
 		}
 

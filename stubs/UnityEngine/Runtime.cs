@@ -66,9 +66,9 @@ namespace UnityEngine
 		public static int masterTextureLimit { get; set; }
 		public static AnisotropicFiltering anisotropicFiltering { get; set; }
 		public static int antiAliasing { get; set; }
-		public static int level { get; private set; }
+		static int mLevel;
 
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { mLevel = index; }
 	}
 
 	/// <summary>Kept in memory, and in a plain key=value text file when the host names one.</summary>
