@@ -75,10 +75,16 @@ public class GameHost
 		return string.Format(CultureInfo.InvariantCulture, "{0:0},{1:0} {2:0}x{3:0}", rect.x, rect.y, rect.width, rect.height);
 	}
 
-	static string OnScreen(Vector3 world)
+	static string Place(Vector2 point)
+	{
+		return string.Format(CultureInfo.InvariantCulture, "{0:0},{1:0}", point.x, point.y);
+	}
+
+	/// <summary>Where a world point shows, in GUI pixels.</summary>
+	public static Vector2 OnScreen(Vector3 world)
 	{
 		Vector3 tScreen = Camera.main.WorldToScreenPoint(world);
-		return string.Format(CultureInfo.InvariantCulture, "{0:0},{1:0}", tScreen.x, Screen.height - tScreen.y);
+		return new Vector2(tScreen.x, Screen.height - tScreen.y);
 	}
 
 	/// <summary>Prints what the last frame showed, in GUI pixels.</summary>
@@ -93,9 +99,9 @@ public class GameHost
 			Renderer tRenderer = tObject.GetComponent<Renderer>();
 			if (tText != null && tText.enabled) Console.WriteLine("text " + tObject.name + " \"" + tText.text + "\"");
 			if (tRenderer is LineRenderer tLine)
-				Console.WriteLine("line " + tObject.name + " " + OnScreen(tLine.GetPosition(0)) + " - " + OnScreen(tLine.GetPosition(1)));
+				Console.WriteLine("line " + tObject.name + " " + Place(OnScreen(tLine.GetPosition(0))) + " - " + Place(OnScreen(tLine.GetPosition(1))));
 			else if (tRenderer != null && Camera.main != null)
-				Console.WriteLine("object " + tObject.name + " " + OnScreen(tObject.transform.position) + " " + tRenderer.sharedMaterial.mainTexture.name);
+				Console.WriteLine("object " + tObject.name + " " + Place(OnScreen(tObject.transform.position)) + " " + tRenderer.sharedMaterial.mainTexture.name);
 		}
 	}
 }

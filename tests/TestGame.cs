@@ -66,12 +66,7 @@ public sealed class TestGame : IDisposable
 		return new Vector2(tRect.x + tRect.width / 2, tRect.y + tRect.height / 2);
 	}
 
-	/// <summary>Where a world point shows, in GUI pixels.</summary>
-	public static Vector2 OnScreen(Vector3 world)
-	{
-		Vector3 tScreen = Camera.main.WorldToScreenPoint(world);
-		return new Vector2(tScreen.x, Screen.height - tScreen.y);
-	}
+	public static Vector2 OnScreen(Vector3 world) { return GameHost.OnScreen(world); }
 
 	public static Vector2 OnScreen(string objectName) { return OnScreen(GameObject.Find(objectName).transform.position); }
 

@@ -44,7 +44,6 @@ namespace UnityEngine
 		internal static bool mHeld, mHeldPrevious;
 		internal static readonly HashSet<KeyCode> mKeysDown = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> mKeysUp = new HashSet<KeyCode>();
-		static Vector2 mPressGui;
 		static Collider mPressCollider;
 
 		public static readonly List<Drawn> LastFrame = new List<Drawn>();
