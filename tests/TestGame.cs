@@ -91,18 +91,17 @@ public sealed class TestGame : IDisposable
 		if (Drawn("_closeBtn")) Click("_closeBtn");
 	}
 
-	/// <summary>Puts piece i in place i, the solved figure: around a smaller circle on a level
-	/// without slots, by swaps into the slots on a level with them. Stops once a pop-up shows.</summary>
+	/// <summary>Puts piece i in place i, the solved figure: Create's places drawn in to a smaller
+	/// circle on a level without slots, swaps into the slots on a level with them. Stops once a
+	/// pop-up shows.</summary>
 	public void Solve()
 	{
 		Create tCreate = Get<Create>();
 		PopUpManager tPopUps = Get<PopUpManager>();
-		int tCount = 4 + (tCreate._loadLevel - 1) / 5;
-		for (int i = tCreate._numberOfFixed; i < tCount && !tPopUps._showLevelCompletedPopUp && !tPopUps._showGameCompletedPopUp; i++)
+		Vector3[] tPlaces = (Vector3[])Field(tCreate, "mPlaces");
+		for (int i = tCreate._numberOfFixed; i < tPlaces.Length && !tPopUps._showLevelCompletedPopUp && !tPopUps._showGameCompletedPopUp; i++)
 		{
-			float tAngle = Mathf.PI / 2 + 2 * Mathf.PI * i / tCount;
-			Vector3 tTarget = tCreate._IsSlotPresent ? GameObject.Find("Slot" + i).transform.position
-				: tCreate._Centre + new Vector3(Mathf.Cos(tAngle), Mathf.Sin(tAngle), 0) * 5;
+			Vector3 tTarget = tCreate._IsSlotPresent ? tPlaces[i] : tCreate._Centre + (tPlaces[i] - tCreate._Centre) * (5 / tCreate._Radius);
 			Drag(OnScreen("Piece" + i), OnScreen(tTarget));
 		}
 	}
