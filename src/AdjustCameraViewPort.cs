@@ -19,6 +19,7 @@ public class AdjustCameraViewPort : MonoBehaviour {
 	float mfRequiredRatio = 0.75f;
 	int mCurScreenHeight = 768;
 	int mCurScreenWidth = 1024;
+	int mWindowedScreenHeight, mWindowedScreenWidth;
 	//hold camera ref
 	Camera mCamera;
 	bool mbShowingEmptyScreen;
@@ -41,8 +42,8 @@ public class AdjustCameraViewPort : MonoBehaviour {
 		mOriginalViewRect = mCamera.rect;
 
 		//get the screen resolution
-        mCurScreenHeight = Screen.width;
-        mCurScreenWidth = Screen.height;
+        mCurScreenHeight = Screen.height;
+        mCurScreenWidth = Screen.width;
 
 		StartCoroutine(Delay());
 	}
@@ -59,17 +60,19 @@ public class AdjustCameraViewPort : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		// Entering fullscreen switches to the display's native resolution, and leaving it restores
-		// the stored size.
+		// Entering fullscreen stores the window's size and switches to the display's native
+		// resolution, and leaving it restores the window's size.
 		if (!isFullScreenMode && Screen.fullScreen)
         {
+          mWindowedScreenWidth = mCurScreenWidth;
+          mWindowedScreenHeight = mCurScreenHeight;
           Screen.SetResolution(Screen.currentResolution.width, Screen.currentResolution.height, true);
           isFullScreenMode = true;
         }
 		else
         if (!Screen.fullScreen && isFullScreenMode)
           {
-            Screen.SetResolution(mCurScreenWidth, mCurScreenHeight, false);
+            Screen.SetResolution(mWindowedScreenWidth, mWindowedScreenHeight, false);
             isFullScreenMode = false;
           }
 

@@ -170,6 +170,7 @@ public class CPageView:MonoBehaviour
 			{
 				mbMouseActive = true;
 				tvClickDisplacement = Vector3.zero;
+				tfDisplacementDiff = 0;
 				// Set the start position
 				tvClickBasePosition = Input.mousePosition;
 				tvClickMovePosition = tvClickBasePosition;
@@ -200,23 +201,23 @@ public class CPageView:MonoBehaviour
 			{
 				// Either test is enough: the last frame's step exceeds _Sensitivity times the
 				// screen width (about 20 pixels on a 1024-wide screen at 0.02), or the whole drag
-				// exceeds 0.2 * _PageSize.
-				if (tfDisplacementDiff > _Sensitivity * Screen.width || tvClickDisplacement.x > 0.2f * _PageSize)
+				// moved the camera more than 0.2 * _PageSize (50 pixels at 0.02 and 5).
+				if (tfDisplacementDiff > _Sensitivity * Screen.width || _Sensitivity * tvClickDisplacement.x > 0.2f * _PageSize)
 				{
 					PageNext();
 				}
-				else if (tfDisplacementDiff < -1.0f * _Sensitivity * Screen.width || tvClickDisplacement.x < -0.2f * _PageSize)
+				else if (tfDisplacementDiff < -1.0f * _Sensitivity * Screen.width || _Sensitivity * tvClickDisplacement.x < -0.2f * _PageSize)
 				{
 					PagePrevious();
 				}
 			}
 			else if (_ScrollType == eScrollType.ScorllVertical)
 			{
-				if( tfDisplacementDiff > _Sensitivity*Screen.height || tvClickDisplacement.y > 0.2f*_PageSize)
+				if( tfDisplacementDiff > _Sensitivity*Screen.height || _Sensitivity*tvClickDisplacement.y > 0.2f*_PageSize)
 				{
 					PageNext();
 				}
-				else if(tfDisplacementDiff < -1.0f*_Sensitivity*Screen.height || tvClickDisplacement.y < -0.2f*_PageSize )
+				else if(tfDisplacementDiff < -1.0f*_Sensitivity*Screen.height || _Sensitivity*tvClickDisplacement.y < -0.2f*_PageSize )
 				{
 					PagePrevious();
 				}
@@ -247,14 +248,14 @@ public class CPageView:MonoBehaviour
 			// pixels right moves it 2 units left at 0.02.
 			tvClickMovePosition.z = tvClickBasePosition.z;
 			// Get the tvClickDisplacement vector
-			Vector3 tDisplacemnt = (tvClickBasePosition - tvClickMovePosition);
+			Vector3 tDisplacemnt = tiReverseVal*(tvClickBasePosition - tvClickMovePosition);
 			// Move the Camera wrt to the click position
 			_CameraTransform.position = mvGameObjectInitialPosition + tiReverseVal*_Sensitivity*(tvClickBasePosition - tvClickMovePosition);
 			
 			if( _ScrollType == eScrollType.ScorllHorizontal )
 			{
-				// This is the per-frame step along the scroll axis, positive when dragging left or
-				// down. The release code uses it to detect a flick.
+				// This is the per-frame step along the scroll axis, positive when the camera moves
+				// right or up. The release code uses it to detect a flick.
 				tfDisplacementDiff = tDisplacemnt.x - tvClickDisplacement.x;
 			}
 			else if (_ScrollType == eScrollType.ScorllVertical)

@@ -48,6 +48,7 @@ public class SelectMove : MonoBehaviour
 			if(Input.GetMouseButton(0) && selectedObject != null && !mbMove && ObjeceSelected && selectedObject.name != "BGPlane")
 			{
 				mbMove = true;
+				mV3LatestPos = selectedObject.transform.position;
 				selectedObject.transform.GetComponent<Renderer>().material = _selected;
 				_OS_PlayAreaMenu.setMoveValue(1);
 				_OS_PlayAreaMenu._IsStartTimer = true;

@@ -437,9 +437,13 @@ public class JobTests
 		Assert.Equal(1, tIndicator.GetCurrentPage());
 		Assert.Equal(new[] { 0.5f, 1, 0.5f }, tMarkers.Select(r => r.material.color.a));
 
-		for (int x = 600; x >= 400; x -= 20) { Engine.SetPointer(x, 300, true); Frames(1); }
-		Engine.SetPointer(400, 300, false);
-		Frames(120);
+		void Drag(int from, int to, int step)
+		{
+			for (int x = from; x != to + step; x += step) { Engine.SetPointer(x, 300, true); Frames(1); }
+			Engine.SetPointer(to, 300, false);
+			Frames(120);
+		}
+		Drag(600, 400, -20);
 		Assert.Equal(10, tCamera.position.x, 1);
 		Key(KeyCode.RightArrow);
 		Frames(120);
@@ -448,6 +452,17 @@ public class JobTests
 		for (int i = 0; i < 4; i++) Key(KeyCode.LeftArrow);
 		Frames(120);
 		Assert.Equal(0, tIndicator.GetCurrentPage());
+		Assert.Equal(0, tCamera.position.x, 1);
+
+		// A drag of a few pixels stays; a tap after a flick does not repeat the flick; an inverted
+		// drag pages the way the camera followed.
+		Drag(600, 590, -2);
+		Assert.Equal(0, tCamera.position.x, 1);
+		Drag(600, 480, -40);
+		Drag(300, 300, 1);
+		Assert.Equal(5, tCamera.position.x, 1);
+		tView._InvertContol = true;
+		Drag(600, 400, -20);
 		Assert.Equal(0, tCamera.position.x, 1);
 
 		tScreen.name = "GuiStore";
