@@ -149,6 +149,8 @@ public class JobTests
 	public void LevelSelectLocksScrollsAndOpensLevels()
 	{
 		using TestGame tGame = new TestGame(prefs: new[] { "levelsCompleted=2", "StarsOnLevel1=3", "StarsOnLevel2=1" });
+		// The title and the level menu each ask for the bottom banner as the game scene loads.
+		Assert.Equal(2, tGame.Output.Split("Request Show_Banner_Bottom_Ads").Length - 1);
 		tGame.Click("_playBtnStyle");
 		tGame.Run("wait 0.1");
 		Assert.True(TestGame.Drawn("_sUnlock", "2") && TestGame.Drawn("_sLock", "3"));
