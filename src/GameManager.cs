@@ -18,7 +18,7 @@ public class GameManager : MonoBehaviour {
 
     public GameObject GUIText;
 
-    int mfHighScore, mfCurrentScore;
+    int miHighScore, miCurrentScore;
 
     public int _loadLevel = 0;
 
@@ -244,28 +244,28 @@ public class GameManager : MonoBehaviour {
 
     public void showAd()
     {
-        mfHighScore = 0;
-        mfCurrentScore = 0;
+        miHighScore = 0;
+        miCurrentScore = 0;
         int LHS_LevelCompleted = PlayerPrefs.GetInt("levelsCompleted");
         // The loop stops before the levelsCompleted value, so it sums levels 1 to N-1; with
         // levelsCompleted at 4 it adds the scores of levels 1, 2 and 3.
         for (int i = 1; i < LHS_LevelCompleted; i++)
         {
-            mfHighScore += PlayerPrefs.GetInt("ScoreofLevel" + i);
+            miHighScore += PlayerPrefs.GetInt("ScoreofLevel" + i);
         }
 
-        mfCurrentScore = mfHighScore;
+        miCurrentScore = miHighScore;
         bool _BNewScore = false;
 
         // An equal total also counts as a new high score, so an unchanged total still rewrites the
         // stored HighScore.
-        if (mfCurrentScore >= PlayerPrefs.GetInt("HighScore")) { _BNewScore = true; PlayerPrefs.SetInt("HighScore", mfCurrentScore); }
+        if (miCurrentScore >= PlayerPrefs.GetInt("HighScore")) { _BNewScore = true; PlayerPrefs.SetInt("HighScore", miCurrentScore); }
 
-        Debug.Log("mfCurrentScore" + mfCurrentScore);
+        Debug.Log("miCurrentScore" + miCurrentScore);
 
         // The score goes out first, then the full-screen ad and the rate request, in that order on
         // every call.
-        ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Send_Score, "" + mfCurrentScore, null);
+        ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Send_Score, "" + miCurrentScore, null);
 
         ExternalInterfaceHandler.Instance.ExternalBackGroundAds = eEXTERNAL_BackGround_FullAds.Activate;
         ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_FullScreen_Ads, "3", null);

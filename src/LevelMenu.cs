@@ -29,7 +29,7 @@ public class LevelMenu : MonoBehaviour {
     public Texture2D _tEnableUp, _tEnableDown, _tDisableUp, _tDisableDown, _tUnlock, _tCommingSoon, _tStar;
 
     Rect mrectGroup;
-    bool mfOneTime;
+    bool mbOneTime;
 
     float mfStarWid = 27f, mfStarHei = 25f;
     float mfStar1offset, mfStar2offset, mfStar3offset;
@@ -171,7 +171,7 @@ public class LevelMenu : MonoBehaviour {
 
     public void onStart()
     {
-        mfOneTime = true;
+        mbOneTime = true;
 
         // Level 1 always shows as unlocked, because the saved progress is at least 1 once this has
         // run.
@@ -196,7 +196,7 @@ public class LevelMenu : MonoBehaviour {
     {
         SlideButtons();
 
-        if (Input.GetKeyDown(KeyCode.Escape) && mfOneTime)
+        if (Input.GetKeyDown(KeyCode.Escape) && mbOneTime)
         {
             LoadMainScene();
         }
@@ -204,7 +204,7 @@ public class LevelMenu : MonoBehaviour {
 
     void LoadMainScene()
     {
-        mfOneTime = false;
+        mbOneTime = false;
         _OS_SceneHandler.LoadScene(0);
 
         mbCrosPromotion = false;

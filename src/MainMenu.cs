@@ -48,20 +48,20 @@ public class MainMenu : MonoBehaviour {
 	private	float				mfCounter = 2f;
 	public	float				_delay = 2f;
 	
-	private int 				mfHighScore,mfCurrentScore;
+	private int 				miHighScore,miCurrentScore;
 	[SerializeField]
 	private bool				mfIsOnMainMenu=false;
 	[SerializeField]
 	private bool 				mfIsOnHelp=false;
-	private bool 				mfCount=false;
-	private bool				mfUntangled=false;
+	private bool 				mbCount=false;
+	private bool				mbUntangled=false;
 	public 	bool				mbOneTime = false;
 	
 	public 	bool				mbEnabled=false;
 	
 	private	bool				mbFirstTimeBackPressed = false;
 	public	bool				_showCurrentScore = false;
-	private bool 				mCustomBuild=false;
+	private bool 				mbCustomBuild=false;
 	
 	public	GameObject 				SettingPrefab;
 	public	static bool				SettingsPage = false;
@@ -112,7 +112,7 @@ public class MainMenu : MonoBehaviour {
 		}
 		Debug.Log(ExternalInterfaceHandler.Instance.BuildType);
 		if(ExternalInterfaceHandler.Instance.BuildType == eEXTERNAL_Build_Type.Custom){
-			mCustomBuild	=	true;
+			mbCustomBuild	=	true;
 		}
 	}
 	
@@ -141,11 +141,11 @@ public class MainMenu : MonoBehaviour {
 	
 		// mfCounter counts down from _delay once the help page opens, then switches the help
 		// picture to its untangled form.
-		if(mfCount){
+		if(mbCount){
 				mfCounter-=Time.deltaTime;
 				if(mfCounter<=0){
-					mfUntangled=true;
-					mfCount =	false;
+					mbUntangled=true;
+					mbCount =	false;
 				}
 		}
 		// Escape on the main menu quits; on any other page it only goes back when mbEnabled was
@@ -191,26 +191,26 @@ public class MainMenu : MonoBehaviour {
 		}
 		
 		if(mfIsOnMainMenu){
-			if(mCustomBuild == false){
+			if(mbCustomBuild == false){
 				if(GUI.Button(new Rect(100*mfWR,215*mfHR,175*mfWR,175*mfHR),"",_highScoreBtnStyle)){
 					mbEnabled = true;
 					PlayClickSound();
-					mfHighScore=0;
-					mfCurrentScore	=	0;
+					miHighScore=0;
+					miCurrentScore	=	0;
 					// Sums ScoreofLevel1 up to levelsCompleted-1; with 0 or 1 completed levels the
 					// total stays 0.
 					int 	miLevelsCompleated		=	PlayerPrefs.GetInt("levelsCompleted");
 					for(int _i=1;_i<miLevelsCompleated;_i++){
-						mfHighScore = mfHighScore+PlayerPrefs.GetInt("ScoreofLevel"+_i);
-						Debug.Log("mfHighScore"+mfHighScore);
+						miHighScore = miHighScore+PlayerPrefs.GetInt("ScoreofLevel"+_i);
+						Debug.Log("miHighScore"+miHighScore);
 					}
-					mfCurrentScore = mfHighScore;
+					miCurrentScore = miHighScore;
 					bool 	_mbc_Highscore = false;
 					// The >= means an equal total rewrites HighScore with the same value.
-					if(mfCurrentScore >= PlayerPrefs.GetInt("HighScore")){
+					if(miCurrentScore >= PlayerPrefs.GetInt("HighScore")){
 						_mbc_Highscore = true;
-						PlayerPrefs.SetInt("HighScore",mfCurrentScore);
-						Debug.Log("mfCurrentScore"+mfCurrentScore);
+						PlayerPrefs.SetInt("HighScore",miCurrentScore);
+						Debug.Log("miCurrentScore"+miCurrentScore);
 					}
 					
 					ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_Score,"",null);	
@@ -294,7 +294,7 @@ public class MainMenu : MonoBehaviour {
 		}
 		
 		if (mfIsOnHelp&&!mfIsOnMainMenu){
-			if(mfUntangled){
+			if(mbUntangled){
 				GUI.DrawTexture(new Rect(60*mfWR,190*mfHR,_UnTangled.width*mfWR,_UnTangled.height*mfHR),_UnTangled);
 			}else
 			GUI.DrawTexture(new Rect(60*mfWR,190*mfHR,_Tangled.width*mfWR,_Tangled.height*mfHR),_Tangled);
@@ -310,7 +310,7 @@ public class MainMenu : MonoBehaviour {
 		_MainMenuPlaneMat.mainTexture = _MainMenuPage;
 		mfIsOnMainMenu = true;
 		mfIsOnHelp = false;
-		mfUntangled=false;
+		mbUntangled=false;
 		mfCounter 	= _delay;
 		HighScore.enabled		=	false;
 		CurrentScore.enabled	=	false;
@@ -335,7 +335,7 @@ public class MainMenu : MonoBehaviour {
 		print("_MainMenuPlaneMat = ");
 		_MainMenuPlaneMat.mainTexture = _HelpPage;
 		mfIsOnHelp = true;
-		mfCount = true;
+		mbCount = true;
 	}
 	
 	void InitializeScore(){

@@ -33,8 +33,8 @@ public class PlayAreaMenu : MonoBehaviour
 	public	bool						_IsOnPopUp;
 	public 	bool						_IsAnimatinShowing;
 	public	bool						_CrosPromotion;
-	private	float						miTimeDisplay = 0.0f;
-	private	int 						mfNo_of_Moves;
+	private	float						mfTimeDisplay = 0.0f;
+	private	int 						miNo_of_Moves;
 	private	int							miMaxLevelScore;
 	private	int 						miFontSize;
 	private	float 						mfWR,mfHR;
@@ -89,10 +89,10 @@ public class PlayAreaMenu : MonoBehaviour
 		// Moves and time are taken from Create only when its _isLevelLoaded is false; otherwise
 		// the previous values stay.
 		if(!_OS_Create._isLevelLoaded){
-			mfNo_of_Moves			=	_OS_Create._moves;	
-			miTimeDisplay			=	_OS_Create._time;
+			miNo_of_Moves			=	_OS_Create._moves;	
+			mfTimeDisplay			=	_OS_Create._time;
 		}
-		msformatTime				=	string.Format("{0:F1}",miTimeDisplay);
+		msformatTime				=	string.Format("{0:F1}",mfTimeDisplay);
 		_timer.text					=	msformatTime;
 		miValue							= 	PlayerPrefs.GetInt("Soundinfo");
 		SetMute(miValue);
@@ -107,16 +107,16 @@ public class PlayAreaMenu : MonoBehaviour
 	if(_IsStartTimer&&!_IsPaused&&!_IsOnPopUp){
 			// Time counts down while the timer runs, the game is not paused and no popup is up; it
 			// can dip slightly below 0 for one frame, and then shows 0.0.
-			if(miTimeDisplay>0){
-				miTimeDisplay			-=	Time.deltaTime;
-				msformatTime			=	string.Format("{0:F1}",miTimeDisplay);
+			if(mfTimeDisplay>0){
+				mfTimeDisplay			-=	Time.deltaTime;
+				msformatTime			=	string.Format("{0:F1}",mfTimeDisplay);
 				_timer.text				=	msformatTime;
-			}else if(miTimeDisplay<=0.1f){
+			}else if(mfTimeDisplay<=0.1f){
 				msformatTime			=	string.Format("{0:F1}",0d);
 				_timer.text				=	msformatTime;
 			}
 		}
-		msMoveformat				=				string.Format("{0:D2}",mfNo_of_Moves);
+		msMoveformat				=				string.Format("{0:D2}",miNo_of_Moves);
 		_moves.text					=				msMoveformat;
 		msLevelformat				=				string.Format("{0:D2}",_OS_Create._loadLevel);
 		_level.text					=				msLevelformat;
@@ -127,12 +127,12 @@ public class PlayAreaMenu : MonoBehaviour
 	/// time.
 	/// </summary>
 	public void onLevelLoad(int miLevelNo){
-		mfNo_of_Moves				=	_OS_Create._moves;	
-		miTimeDisplay				=	_OS_Create._time;
+		miNo_of_Moves				=	_OS_Create._moves;	
+		mfTimeDisplay				=	_OS_Create._time;
 		_IsPaused					=	false;
 		_IsStartTimer				=	false;
 		_disablePlayAreaBtns		=	false;
-		_timer.text					=	string.Empty+miTimeDisplay;
+		_timer.text					=	string.Empty+mfTimeDisplay;
 		initializeScore();
 		CalculateMaxScore(miLevelNo);
 	
@@ -208,8 +208,8 @@ public class PlayAreaMenu : MonoBehaviour
 	public void setMoveValue(int moveValue){
 		// Subtracts only while moves remain; a move value larger than what is left can still take
 		// the count below zero.
-		if(mfNo_of_Moves >0)
-			mfNo_of_Moves	-=	moveValue;
+		if(miNo_of_Moves >0)
+			miNo_of_Moves	-=	moveValue;
 	}
 	
 	public void Pause(){
@@ -241,14 +241,14 @@ public class PlayAreaMenu : MonoBehaviour
 	private	void CalculateMaxScore(int milevelNo){
 		// Max = level*10 + moves*3 + whole seconds*5; level 2 with 20 moves and 30.9 s gives
 		// 20+60+150 = 230.
-		miMaxLevelScore			= (milevelNo*10)+(mfNo_of_Moves*3)+((int)miTimeDisplay*5);
+		miMaxLevelScore			= (milevelNo*10)+(miNo_of_Moves*3)+((int)mfTimeDisplay*5);
 	}
 
 	public void UpdateScore(int milevelNo){
 		
 		// The same formula using what is left: 12 moves and 14.5 s on level 2 gives 20+36+70 =
 		// 126.
-		_PlayerScore			= (milevelNo*10)+(mfNo_of_Moves*3)+((int)miTimeDisplay*5);
+		_PlayerScore			= (milevelNo*10)+(miNo_of_Moves*3)+((int)mfTimeDisplay*5);
 		msScoreformat			= string.Format("{0:D4}",_PlayerScore);
 		_score.text				= msScoreformat;
 		// Stored under ScoreofLevelN, the key the title menu adds up for its total.
@@ -266,16 +266,16 @@ public class PlayAreaMenu : MonoBehaviour
 		
 		// 126 of 230 is about 54.8%, which is one star; 85, 70 and 50 percent mark 3, 2 and 1
 		// stars.
-		float miPercentStars	=	_PlayerScore*100f/miMaxLevelScore;
+		float mfPercentStars	=	_PlayerScore*100f/miMaxLevelScore;
 		int 	miStars	=	0;
 
-		if(miPercentStars>=85){
+		if(mfPercentStars>=85){
 			miStars	=	3;
 			_OS_GameManager.showStars(miStars);
-		}else if(miPercentStars>=70){
+		}else if(mfPercentStars>=70){
 			miStars	=	2;
 			_OS_GameManager.showStars(miStars);
-		}else if(miPercentStars>=50){
+		}else if(mfPercentStars>=50){
 			miStars	=	1;
 			_OS_GameManager.showStars(miStars);
 		}else{

@@ -16,7 +16,7 @@ public class SelectMove : MonoBehaviour
 	public bool mbMove;
 	public bool _isRayCasting;
 	
-	private Vector2 mV3LatestPos;
+	private Vector2 mV2LatestPos;
 	
 	public bool ObjeceSelected;
 	
@@ -48,7 +48,7 @@ public class SelectMove : MonoBehaviour
 			if(Input.GetMouseButton(0) && selectedObject != null && !mbMove && ObjeceSelected && selectedObject.name != "BGPlane")
 			{
 				mbMove = true;
-				mV3LatestPos = selectedObject.transform.position;
+				mV2LatestPos = selectedObject.transform.position;
 				selectedObject.transform.GetComponent<Renderer>().material = _selected;
 				_OS_PlayAreaMenu.setMoveValue(1);
 				_OS_PlayAreaMenu._IsStartTimer = true;
@@ -91,22 +91,22 @@ public class SelectMove : MonoBehaviour
 									}
 									else
 									{
-										selectedObject.transform.position = mV3LatestPos;
+										selectedObject.transform.position = mV2LatestPos;
 									}
 								}
 								else
 								{
-									selectedObject.transform.position = mV3LatestPos;
+									selectedObject.transform.position = mV2LatestPos;
 								}
 							}
 							else
 							{
-								selectedObject.transform.position = mV3LatestPos;
+								selectedObject.transform.position = mV2LatestPos;
 							}
 						}
 						else
 						{
-							selectedObject.transform.position = mV3LatestPos;
+							selectedObject.transform.position = mV2LatestPos;
 						}
 					}
 					else if(Screen.width <= 2000 && Screen.width >=1200)
@@ -135,22 +135,22 @@ public class SelectMove : MonoBehaviour
 									}
 									else
 									{
-										selectedObject.transform.position = mV3LatestPos;
+										selectedObject.transform.position = mV2LatestPos;
 									}
 								}
 								else
 								{
-									selectedObject.transform.position = mV3LatestPos;
+									selectedObject.transform.position = mV2LatestPos;
 								}
 							}
 							else
 							{
-								selectedObject.transform.position = mV3LatestPos;
+								selectedObject.transform.position = mV2LatestPos;
 							}
 						}
 						else
 						{
-							selectedObject.transform.position = mV3LatestPos;
+							selectedObject.transform.position = mV2LatestPos;
 						}
 					}
 					else if(Screen.width <= 1200 && Screen.width >= 200)
@@ -179,22 +179,22 @@ public class SelectMove : MonoBehaviour
 									}
 									else
 									{
-										selectedObject.transform.position = mV3LatestPos;
+										selectedObject.transform.position = mV2LatestPos;
 									}
 								}
 								else
 								{
-									selectedObject.transform.position = mV3LatestPos;
+									selectedObject.transform.position = mV2LatestPos;
 								}
 							}
 							else
 							{
-								selectedObject.transform.position = mV3LatestPos;
+								selectedObject.transform.position = mV2LatestPos;
 							}
 						}
 						else
 						{
-							selectedObject.transform.position = mV3LatestPos;
+							selectedObject.transform.position = mV2LatestPos;
 						}
 					}
 			}
@@ -219,7 +219,7 @@ public class SelectMove : MonoBehaviour
 	{
 		selectedObject.transform.position = Vector3.Lerp(selectedObject.transform.position,new Vector3(hit.point.x,hit.point.y,selectedObject.transform.position.z),2);
 		selectedObject.transform.position = Vector3.Lerp(selectedObject.transform.position, Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y,10)), 30);
-		mV3LatestPos = selectedObject.transform.position;
+		mV2LatestPos = selectedObject.transform.position;
 	}
 	
 	public void onLevelLoaded()

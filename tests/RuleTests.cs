@@ -76,7 +76,7 @@ public class RuleTests
 		// the maximum of level 1 is 10 + 12 * 3 + 40 * 5 = 246
 		foreach ((int tSeconds, int tStars) in new[] { (33, 3), (32, 2), (26, 2), (25, 1), (16, 1), (15, 0) })
 		{
-			TestGame.SetField(tPlayArea, "miTimeDisplay", tSeconds + 0.9f);
+			TestGame.SetField(tPlayArea, "mfTimeDisplay", tSeconds + 0.9f);
 			tPlayArea.UpdateScore(1);
 			Assert.Equal(tStars, tPopUps._StarCount);
 			Assert.Equal(10 + 12 * 3 + tSeconds * 5, PlayerPrefs.GetInt("ScoreofLevel1"));
