@@ -109,9 +109,9 @@ public class CPageView:MonoBehaviour
 	{
 		for(int i=0;i<_MaskData.Length;i++)
 		{
-			Maskdata tmask = _MaskData[i];
-			GameObject tsmask = Instantiate(tmask._MaskPrefab,tmask._MaskRelativePosition,tmask._MaskPrefab.transform.rotation)as GameObject;
-			_MaskArray.Add (tsmask);
+			Maskdata tMaskData = _MaskData[i];
+			GameObject tMask = Instantiate(tMaskData._MaskPrefab,tMaskData._MaskRelativePosition,tMaskData._MaskPrefab.transform.rotation)as GameObject;
+			_MaskArray.Add (tMask);
 		}
 		
 		// At least one page, so the bounds width (_NumPages-1)*_PageSize below is never negative;
@@ -248,7 +248,7 @@ public class CPageView:MonoBehaviour
 			// pixels right moves it 2 units left at 0.02.
 			tvClickMovePosition.z = tvClickBasePosition.z;
 			// Get the tvClickDisplacement vector
-			Vector3 tDisplacemnt = tiReverseVal*(tvClickBasePosition - tvClickMovePosition);
+			Vector3 tDisplacement = tiReverseVal*(tvClickBasePosition - tvClickMovePosition);
 			// Move the Camera wrt to the click position
 			_CameraTransform.position = mvGameObjectInitialPosition + tiReverseVal*_Sensitivity*(tvClickBasePosition - tvClickMovePosition);
 			
@@ -256,15 +256,15 @@ public class CPageView:MonoBehaviour
 			{
 				// This is the per-frame step along the scroll axis, positive when the camera moves
 				// right or up. The release code uses it to detect a flick.
-				tfDisplacementDiff = tDisplacemnt.x - tvClickDisplacement.x;
+				tfDisplacementDiff = tDisplacement.x - tvClickDisplacement.x;
 			}
 			else if (_ScrollType == eScrollType.ScorllVertical)
 			{
-				tfDisplacementDiff = tDisplacemnt.y - tvClickDisplacement.y;
+				tfDisplacementDiff = tDisplacement.y - tvClickDisplacement.y;
 			}
 
 
-			tvClickDisplacement = tDisplacemnt;
+			tvClickDisplacement = tDisplacement;
 		}
 	}
 	
@@ -274,12 +274,12 @@ public class CPageView:MonoBehaviour
 		// of the target.
 		if( (meState != eScrollState.Scorll_Settled) && (!mbMouseActive) )
 		{
-			Vector3 di = _CameraTransform.position;
+			Vector3 tvCameraPosition = _CameraTransform.position;
 			
 			// Each frame covers deltaTime*_ScrollSpeed of the remaining x/y gap, so the motion
 			// slows near the target: at 60 fps and speed 5, that is about 8% per frame. z is left
 			// unchanged.
-			tvPositionDiff.Set(mvTargetPosition.x - di.x, mvTargetPosition.y - di.y,0);
+			tvPositionDiff.Set(mvTargetPosition.x - tvCameraPosition.x, mvTargetPosition.y - tvCameraPosition.y,0);
 			if( tvPositionDiff.magnitude > mfMinDiffPos )
 			{
 				// move the target position

@@ -246,10 +246,10 @@ public class GameManager : MonoBehaviour {
     {
         miHighScore = 0;
         miCurrentScore = 0;
-        int LHS_LevelCompleted = PlayerPrefs.GetInt("levelsCompleted");
+        int tiLevelsCompleted = PlayerPrefs.GetInt("levelsCompleted");
         // The loop stops before the levelsCompleted value, so it sums levels 1 to N-1; with
         // levelsCompleted at 4 it adds the scores of levels 1, 2 and 3.
-        for (int i = 1; i < LHS_LevelCompleted; i++)
+        for (int i = 1; i < tiLevelsCompleted; i++)
         {
             miHighScore += PlayerPrefs.GetInt("ScoreofLevel" + i);
         }

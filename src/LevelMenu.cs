@@ -47,10 +47,10 @@ public class LevelMenu : MonoBehaviour {
 
     int miNumberOfPages;
     public int _iNumberOfPages;
-    bool flag;
+    bool mbGlide;
     bool mbFirst=false;
 
-    bool mbCrosPromotion;
+    bool mbCrossPromotion;
 
     void Awake()
     {
@@ -166,7 +166,7 @@ public class LevelMenu : MonoBehaviour {
         // There are three page steps, so miDownButtonCount ranges from 0 to 3, giving four scroll
         // positions.
         miNumberOfPages = 3;
-        flag = true;
+        mbGlide = true;
 	}
 
     public void onStart()
@@ -207,7 +207,7 @@ public class LevelMenu : MonoBehaviour {
         mbOneTime = false;
         _OS_SceneHandler.LoadScene(0);
 
-        mbCrosPromotion = false;
+        mbCrossPromotion = false;
     }
 
     void SlideButtons()
@@ -324,7 +324,7 @@ public class LevelMenu : MonoBehaviour {
                     mfSpeed = speed * (-1);
                 }
 
-                flag = true;
+                mbGlide = true;
 
                 if (speed > 1f || mfDistance < -250 * mfHeightRatio)
                 {
@@ -361,7 +361,7 @@ public class LevelMenu : MonoBehaviour {
             if (Input.GetMouseButtonDown(0))
             {
                 mfMouseDownPositionY = Input.mousePosition.y;
-                flag = false;
+                mbGlide = false;
             }
 
             if (Input.GetMouseButton(0))
@@ -380,9 +380,9 @@ public class LevelMenu : MonoBehaviour {
         }
         else if (Input.mousePosition.x <= _fLeftX * mfWidthRatio || Input.mousePosition.x >= (_fWidth + _fLeftX) * mfWidthRatio || Input.mousePosition.y <= Screen.height - _fLeftY * mfHeightRatio || Input.mousePosition.y >= Screen.height - (_fLeftY + _fHeight) * mfHeightRatio)
         {
-            flag = true;
+            mbGlide = true;
         }
-        if (flag == true)
+        if (mbGlide == true)
         {
             if (speed > 1 || speed < -1)
             {
@@ -398,7 +398,7 @@ public class LevelMenu : MonoBehaviour {
 
     private void OnGUI()
     {
-        if (mbCrosPromotion)
+        if (mbCrossPromotion)
             return;
 
         if (GUI.Button(new Rect(20 * mfWR, 30 * mfHR, 120 * mfWR, 75 * mfHR), "", _menuStyle))

@@ -39,7 +39,7 @@ public class MainMenu : MonoBehaviour {
 	public 	Texture2D 			_Tangled;
 	public 	Texture2D 			_UnTangled;
 	
-	private	bool				_mbCrosPromotion = false;
+	private	bool				mbCrossPromotion = false;
 	private float 				mfHR=1f;
 	private float 				mfWR=1f;
 	
@@ -176,7 +176,7 @@ public class MainMenu : MonoBehaviour {
 	}
 	
 	void Crosspromotionquit(){
-		_mbCrosPromotion = false;
+		mbCrossPromotion = false;
 		ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.ApplicationQuit,string.Empty,null);
 	}
 	
@@ -186,7 +186,7 @@ public class MainMenu : MonoBehaviour {
 	/// </summary>
 	void OnGUI(){
 		
-		if(_mbCrosPromotion){
+		if(mbCrossPromotion){
 			return;	
 		}
 		
@@ -199,8 +199,8 @@ public class MainMenu : MonoBehaviour {
 					miCurrentScore	=	0;
 					// Sums ScoreofLevel1 up to levelsCompleted-1; with 0 or 1 completed levels the
 					// total stays 0.
-					int 	miLevelsCompleated		=	PlayerPrefs.GetInt("levelsCompleted");
-					for(int _i=1;_i<miLevelsCompleated;_i++){
+					int 	miLevelsCompleted		=	PlayerPrefs.GetInt("levelsCompleted");
+					for(int _i=1;_i<miLevelsCompleted;_i++){
 						miHighScore = miHighScore+PlayerPrefs.GetInt("ScoreofLevel"+_i);
 						Debug.Log("miHighScore"+miHighScore);
 					}
@@ -339,8 +339,8 @@ public class MainMenu : MonoBehaviour {
 	}
 	
 	void InitializeScore(){
-		int miLevelsCompleate	=	PlayerPrefs.GetInt("levelsCompleted");
-		for(int _i=1;_i<miLevelsCompleate;_i++){
+		int miLevelsCompleted	=	PlayerPrefs.GetInt("levelsCompleted");
+		for(int _i=1;_i<miLevelsCompleted;_i++){
 			Debug.Log("score_"+PlayerPrefs.GetInt("ScoreofLevel"));
 		}
 	}

@@ -126,10 +126,10 @@ public class OptOutManager : GUIItemsManager
 	void SetMicButtonStatus()
 	{
 		// The shown pair is decided only by IsMicOn, never by which button was pressed.
-		bool myGuess=ExternalInterfaceHandler.Instance.IsMicOn;
-	    Debug.Log(myGuess);
+		bool tbMicOn=ExternalInterfaceHandler.Instance.IsMicOn;
+	    Debug.Log(tbMicOn);
 
-		if(myGuess)
+		if(tbMicOn)
 		{
 			_OptOutoff.gameObject.SetActive(true);
 			_OptOutOn.gameObject.SetActive(false);

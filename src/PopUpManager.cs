@@ -148,7 +148,7 @@ public class PopUpManager : MonoBehaviour
 		_CrosPromotion = false;
 		PlayAreaMenu.instance.GetComponent<PlayAreaMenu>().enabled = true;
 	}
-	void CrosspromotioRestart()
+	void CrossPromotionRestart()
 	{
 		_EnableButton=false;
 		_OS_GameManager.onLvlCompletedPopUpExit();
@@ -208,7 +208,7 @@ public class PopUpManager : MonoBehaviour
 			if(GUI.Button(new Rect(Screen.width/2-(100*mfWR)/2,(mfStartPosY+240)*mfHR,100*mfWR,100*mfHR), string.Empty, _replaystyle))
 			{
 				if(_EnableButton){
-					CrosspromotioRestart();
+					CrossPromotionRestart();
 				}
 			}
 			if(GUI.Button(new Rect(Screen.width/2-(160*mfWR),(mfStartPosY+240)*mfHR,100*mfWR,100*mfHR), string.Empty, _menustyle))
