@@ -115,7 +115,7 @@ public class AdjustCameraViewPort : MonoBehaviour {
 		}
 
 		//only definite other case that works for portrait
-		float tfScreenRatio = (float)Screen.width/(float)Screen.height;
+		float tfScreenRatio = (float)Screen.width/Screen.height;
 		//check for case portrait - 3:4
 		if( tfScreenRatio > mfRequiredRatio )
 		{
@@ -128,7 +128,7 @@ public class AdjustCameraViewPort : MonoBehaviour {
 		{
 			//show empty screen(not showing black bars, the way I am resizing has more pixel entropy)
 			//stretch the window
-			float tfScreenHeight = (float)Screen.width/mfRequiredRatio;
+			float tfScreenHeight = Screen.width/mfRequiredRatio;
 			//now this_ratio will work like Screen Ratio since its in order x/y
 			float tfAdjustRatio = tfScreenHeight/Screen.height;
 			//now since its /lets say 2 the width should be reduced by half
@@ -140,7 +140,7 @@ public class AdjustCameraViewPort : MonoBehaviour {
 		else
 		{
 			//Fit width and adjusting height - showing black bars
-			float tfAdjustedHeight = (float)Screen.height * mfRequiredRatio;
+			float tfAdjustedHeight = Screen.height * mfRequiredRatio;
 
 			// Full height with the width cut: 3:4 (0.75) on a 1024x768 screen gives 576/1024 =
 			// 0.5625, so x = 0.219.
@@ -169,7 +169,7 @@ public class AdjustCameraViewPort : MonoBehaviour {
 			tbValid = true;
 		}
 
-		float tfScreenRatio = (float)Screen.width/(float)Screen.height;
+		float tfScreenRatio = (float)Screen.width/Screen.height;
 		//check for a screen narrower than the required ratio
 		if( tfScreenRatio < mfRequiredRatio )
 		{
@@ -183,7 +183,7 @@ public class AdjustCameraViewPort : MonoBehaviour {
 		{
 			//show empty screen(not showing black bars, the way I am resizing has more pixel entropy)
 			//stretch the window
-			float tfScreenHeight = (float)Screen.width/mfRequiredRatio;
+			float tfScreenHeight = Screen.width/mfRequiredRatio;
 			//now this_ratio will work like Screen Ratio since its in order x/y
 			float tfAdjustRatio = tfScreenHeight/Screen.height;
 			//now since its /lets say 2 the width should be reduced by half
@@ -195,7 +195,7 @@ public class AdjustCameraViewPort : MonoBehaviour {
 		else
 		{
 			//Fit width and adjusting height - showing black bars
-			float tfAdjustedHeight = (float)Screen.height * mfRequiredRatio;
+			float tfAdjustedHeight = Screen.height * mfRequiredRatio;
 
 			// 4:3 on a 1920x1080 screen gives a width of 1440, an adjust ratio of 0.75 and x =
 			// 0.125.

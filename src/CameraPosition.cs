@@ -9,7 +9,7 @@ public class CameraPosition : MonoBehaviour
 	void Start()
 	{
 		//height ratio
-	    mfHR  = (float)Screen.height/710.0f;
+	    mfHR  = Screen.height/710.0f;
 		// Orthographic size is half the view height in world units. Tying it to the screen height,
 		// 12 at 710 pixels and 24 at 1420, keeps the number of pixels per world unit constant.
 		Camera.main.orthographicSize = 12 * mfHR;

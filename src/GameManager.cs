@@ -255,11 +255,10 @@ public class GameManager : MonoBehaviour {
         }
 
         miCurrentScore = miHighScore;
-        bool _BNewScore = false;
 
         // An equal total also counts as a new high score, so an unchanged total still rewrites the
         // stored HighScore.
-        if (miCurrentScore >= PlayerPrefs.GetInt("HighScore")) { _BNewScore = true; PlayerPrefs.SetInt("HighScore", miCurrentScore); }
+        if (miCurrentScore >= PlayerPrefs.GetInt("HighScore")) { PlayerPrefs.SetInt("HighScore", miCurrentScore); }
 
         Debug.Log("miCurrentScore" + miCurrentScore);
 

@@ -274,8 +274,8 @@ public class LevelMenu : MonoBehaviour {
             if (Input.GetMouseButton(0))
             {
                 // At the first and last page the drag follows the pointer at half speed, giving a
-                // resistance feel at the ends; 3 matches miNumberOfPages.
-                if (miDownButtonCount == 0 || miDownButtonCount == 3)
+                // resistance feel at the ends.
+                if (miDownButtonCount == 0 || miDownButtonCount == miNumberOfPages)
                 {
                     mfCurrentButtonShift = mfShift + (mfMouseDownPositionY - Input.mousePosition.y) / 2;
                 }

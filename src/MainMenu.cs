@@ -205,10 +205,8 @@ public class MainMenu : MonoBehaviour {
 						Debug.Log("miHighScore"+miHighScore);
 					}
 					miCurrentScore = miHighScore;
-					bool 	_mbc_Highscore = false;
 					// The >= means an equal total rewrites HighScore with the same value.
 					if(miCurrentScore >= PlayerPrefs.GetInt("HighScore")){
-						_mbc_Highscore = true;
 						PlayerPrefs.SetInt("HighScore",miCurrentScore);
 						Debug.Log("miCurrentScore"+miCurrentScore);
 					}

@@ -154,7 +154,7 @@ public class PopUpManager : MonoBehaviour
 		_OS_GameManager.onLvlCompletedPopUpExit();
 		_OS_GameManager.onReplayBtnClick();
 		_CrosPromotion = false;
-		PlayAreaMenu.instance.GetComponent<PlayAreaMenu>().enabled = true;;
+		PlayAreaMenu.instance.GetComponent<PlayAreaMenu>().enabled = true;
 		_OS_GameManager.GUIText.SetActive(true);
 	}
 	void CrossPromotionNext()
@@ -170,7 +170,7 @@ public class PopUpManager : MonoBehaviour
 	}
 	void Waitforsecs()
 	{
-		PlayAreaMenu.instance.GetComponent<PlayAreaMenu>().enabled = true;;
+		PlayAreaMenu.instance.GetComponent<PlayAreaMenu>().enabled = true;
 	}
 	void Crosspromotionyes()
 	{
@@ -179,7 +179,7 @@ public class PopUpManager : MonoBehaviour
 		LoadLevel(0);
 		_showWantToQuitPopUp = false;
 		_CrosPromotion = false;
-		PlayAreaMenu.instance.GetComponent<PlayAreaMenu>().enabled = true;;
+		PlayAreaMenu.instance.GetComponent<PlayAreaMenu>().enabled = true;
 	}
 	
 	void OnGUI(){
