@@ -250,7 +250,7 @@ public class CPageView:MonoBehaviour
 			// Get the tvClickDisplacement vector
 			Vector3 tDisplacement = tiReverseVal*(tvClickBasePosition - tvClickMovePosition);
 			// Move the Camera wrt to the click position
-			_CameraTransform.position = mvGameObjectInitialPosition + tiReverseVal*_Sensitivity*(tvClickBasePosition - tvClickMovePosition);
+			_CameraTransform.position = mvGameObjectInitialPosition + _Sensitivity*tDisplacement;
 			
 			if( _ScrollType == eScrollType.ScorllHorizontal )
 			{
